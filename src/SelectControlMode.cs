@@ -52,6 +52,8 @@ public class SelectControlMode : MonoBehaviour {
 	/// group so only one shows green.
 	/// </summary>
 	void OnClick(){
+		// Choosing a mode ends the first game's slowed time.
+		Time.timeScale=1;
 		if(control_mode_id==1){
 			
 			control_mode=1;
