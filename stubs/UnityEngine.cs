@@ -330,7 +330,7 @@ namespace UnityEngine {
 		public static void DeleteAll() { prefs.Clear(); }
 	}
 
-	public enum KeyCode { None = 0, Escape = 27 }
+	public enum KeyCode { Escape = 27 }
 
 	public struct Touch {
 		public Vector2 deltaPosition;
