@@ -46,12 +46,12 @@ public static class Program {
 		Say("control board " + Shown(car.control_board) + " (" + Text(car.lbl_select_control) + "), time scale " + Time.timeScale);
 		Say("texts: " + Text(car.lbl_text_speed) + ", " + Text(car.lbl_text_time) + ", " + Text(car.lbl_text_damage)
 			+ "; star times " + Text(car.lbl_end_t1) + ", " + Text(car.lbl_end_t2) + ", " + Text(car.lbl_end_t3));
-		Say("BBody_1 " + Body(), "spoiler shown: " + Spoiler(), "camera at " + GameObject.Find("Main Camera").transform.position);
+		GameObject camera = GameObject.Find("Main Camera");
+		Say("BBody_1 " + Body(), "spoiler shown: " + Spoiler(), "camera at " + camera.transform.position);
 		Say("-- click Btn_Steering");
 		Host.Click("Btn_Steering");
 		Say("time scale " + Time.timeScale + ", saved control_mode " + PlayerPrefs.GetInt("control_mode"));
 		Say("-- the camera renders a frame");
-		GameObject camera = GameObject.Find("Main Camera");
 		camera.GetComponent<Camera>().Render();
 		Say("ramp material _RampTex set " + (camera.GetComponent<ColorCorrectionEffect>().material.GetTexture("_RampTex") != null)
 			+ ", edge material _Treshold " + camera.GetComponent<EdgeDetectEffect>().material.GetFloat("_Treshold"));
