@@ -108,7 +108,7 @@ public class TrafficAndRoad : MonoBehaviour {
 			}
 		}
 
-		// farthest is only ever raised here and below, never lowered.
+		// farthest is raised here to the farthest car, and set anew from the new wave below.
 		for (int tcf = 0; tcf < 8; tcf++) {
 			if (farthest < traffic_cars [tcf].transform.position.z) {
 				farthest = traffic_cars [tcf].transform.position.z;
@@ -207,6 +207,7 @@ public class TrafficAndRoad : MonoBehaviour {
 					}
 				}
 
+				farthest = 0f;
 				for (int tcf = 0; tcf < 8; tcf++) {
 					if (farthest < traffic_cars [tcf].transform.position.z) {
 						farthest = traffic_cars [tcf].transform.position.z;

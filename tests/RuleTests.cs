@@ -143,7 +143,8 @@ public class RuleTests : SceneTest {
 	[Fact]
 	public void NewWaveWaitsAheadInTheFourLanesAndDrivesOffWhenNeared() {
 		SpeedAndDistanceAndScore car = Level();
-		GameObject[] placed = Wave(car).traffic_cars.Where(t => t.transform.position.z > 0).ToArray();
+		TrafficAndRoad road = Wave(car);
+		GameObject[] placed = road.traffic_cars.Where(t => t.transform.position.z > 0).ToArray();
 		Assert.NotEmpty(placed);
 		foreach (GameObject t in placed) {
 			Assert.Contains(t.transform.position.x, Scenes.lanes);
@@ -155,6 +156,12 @@ public class RuleTests : SceneTest {
 		car.transform.position = new Vector3(0, 0, placed[0].transform.position.z - 40);
 		Host.Frame();
 		Assert.InRange(placed[0].rigidbody.velocity.z, 700 / 60f, 1199 / 60f);
+		// It gets more than 245 ahead while the player stands: one new wave, which then stays.
+		placed[0].transform.position = new Vector3(placed[0].transform.position.x, 0, car.transform.position.z + 300);
+		Host.Frame();
+		Vector3[] wave = road.traffic_cars.Select(t => t.transform.position).Where(p => p.z > 1000).ToArray();
+		Host.Frames(10);
+		Assert.Equal(wave, road.traffic_cars.Select(t => t.transform.position).Where(p => p.z > 1000));
 	}
 
 	[Fact]
