@@ -6,8 +6,8 @@ public class RandomColorTrafficCar : MonoBehaviour {
 	public int[] material_indis;
 	public GameObject[] bodys;
 	/// <summary>
-	/// A one-shot request for every instance; the first instance whose Update sees it clears it, so
-	/// others may miss it.
+	/// A request for every instance, raised by TrafficAndRoad on a new wave and cleared at its next
+	/// Update, so each instance sees it once.
 	/// </summary>
 	public static bool change_color=false;
 	
@@ -25,7 +25,6 @@ public class RandomColorTrafficCar : MonoBehaviour {
 				// pick from colors.
 				bodys[i].renderer.materials[material_indis[i]].SetColor("_Color", colors[Random.Range(0,colors.Length)]);
 			}
-			change_color=false;
 		}
 	}
 }

@@ -32,7 +32,7 @@ public class RotateCarWheels : MonoBehaviour {
 		// The steer angles come from the x and y position of the object "CsharpToJs_input_values",
 		// found by name every frame.
 		w1.localEulerAngles=new Vector3(w1.localEulerAngles.x,w1.localEulerAngles.y,GameObject.Find("CsharpToJs_input_values").transform.position.x);
-		w2.localEulerAngles=new Vector3(w2.localEulerAngles.x,w1.localEulerAngles.y,GameObject.Find("CsharpToJs_input_values").transform.position.y);
+		w2.localEulerAngles=new Vector3(w2.localEulerAngles.x,w2.localEulerAngles.y,GameObject.Find("CsharpToJs_input_values").transform.position.y);
 
 		// rpm / 60 gives turns per second; times 360 and deltaTime gives degrees this frame, e.g.
 		// 120 rpm at 0.02 s is 14.4 degrees.

@@ -349,6 +349,7 @@ public class SpeedAndDistanceAndScore : MonoBehaviour {
 			}
 			
 			// Runs on every finish entry, including after a crash or timeout.
+			GammaCorrection=3f;
 			start_screen_black=3f;
 		}
 		if(trigger.gameObject.name=="E_5_Seconds"){

@@ -53,6 +53,8 @@ public class TrafficAndRoad : MonoBehaviour {
 	}
 	
 	void Update () {
+		// The recolour request raised by the last wave has now been seen by every car once.
+		RandomColorTrafficCar.change_color = false;
 		if (current_world == 0) {
 			if (car.transform.position.z > 100 + road_grass_1.transform.position.z) {
 				// Once the car is 100 past a segment's start, that segment jumps 136.4 past the
