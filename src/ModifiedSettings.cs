@@ -8,8 +8,7 @@ public class ModifiedSettings : MonoBehaviour {
 	public int car_id=1;
 	// Use this for initialization
 	void Start () {
-		Color color;
-		color=new Color();
+		Color color=new Color();
 		color.r=PlayerPrefs.GetFloat("cr_"+car_id);
 		color.g=PlayerPrefs.GetFloat("cg_"+car_id);
 		color.b=PlayerPrefs.GetFloat("cb_"+car_id);

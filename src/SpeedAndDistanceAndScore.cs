@@ -296,7 +296,7 @@ public class SpeedAndDistanceAndScore : MonoBehaviour {
 				// Cash is added to the saved total, never replaced.
 				PlayerPrefs.SetInt("cash",PlayerPrefs.GetInt("cash",0) + cash);
 				
-				uil_end_total.text=end_text_total+string.Empty+cash+"$";
+				uil_end_total.text=end_text_total+cash+"$";
 				StartApp.StartAppWrapper.addBanner(StartApp.StartAppWrapper.BannerType.AUTOMATIC, StartApp.StartAppWrapper.BannerPosition.TOP);
 				// Random.Range on ints excludes 90, so 24 of the 80 values, 30 percent, show a
 				// full-screen ad.
@@ -397,8 +397,7 @@ public class SpeedAndDistanceAndScore : MonoBehaviour {
                 ContactPoint contact = collision.contacts[Random.Range(0, collision.contacts.Length - 1)];
                 Vector3 pos = contact.point;
                 Quaternion rot = Quaternion.FromToRotation(Vector3.up, contact.normal);
-                GameObject clone;
-                clone = Instantiate(particle, pos, rot) as GameObject;
+                GameObject clone = Instantiate(particle, pos, rot) as GameObject;
                 // The effect is parented to the car so it moves with it.
                 clone.transform.parent = this.transform;
             }

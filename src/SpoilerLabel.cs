@@ -16,7 +16,7 @@ public class SpoilerLabel : MonoBehaviour {
 		}else{
 			// Unowned spoilers show their price from Garage.requiredSpoiler, indexed by
 			// spoiler_id.
-			lbl.text=string.Empty + Garage.requiredSpoiler[spoiler_id] + " $";
+			lbl.text=Garage.requiredSpoiler[spoiler_id] + " $";
 		}
 	}
 	

@@ -152,14 +152,14 @@ public class TrafficAndRoad : MonoBehaviour {
 					bool short_placed = false;
 					// The integer Random.Range gives 0..99, so a near slot fills with 49% chance
 					// at start and 84% at the cap.
-					if ((int)Random.Range (0, 100) > 50 - ch_c_v) {
+					if (Random.Range (0, 100) > 50 - ch_c_v) {
 						short_placed = true;
 						c [i] = new Vector3 (cy_x [i], cy_y, car.transform.position.z + traffic_far - ch_c_v4 + Random.Range (short_min, short_max));
-						int g = (int)Random.Range (0, 8);
+						int g = Random.Range (0, 8);
 						// Four lanes with two slots each is at most 8 placements, so with 8 cars
 						// and cleared flags a free car always exists.
 						while (traffic_cars_used [g] != 0) {
-							g = (int)Random.Range (0, 8);
+							g = Random.Range (0, 8);
 						}
 						traffic_cars [g].transform.position = c [i];
 						if (GameModes.game_mode == GameModes.GameMode.NightMode) {
@@ -179,7 +179,7 @@ public class TrafficAndRoad : MonoBehaviour {
 						}
 						traffic_cars_used [g] = 1;
 					}
-					if ((int)Random.Range (0, 100) > 55 - ch_c_v) {
+					if (Random.Range (0, 100) > 55 - ch_c_v) {
 						if (short_placed) {
 							// The far slot sits 16–35 behind the near car in the lane, or behind
 							// the spawn line when there is none.
@@ -187,9 +187,9 @@ public class TrafficAndRoad : MonoBehaviour {
 						} else {
 							y [i] = new Vector3 (cy_x [i], cy_y, car.transform.position.z + traffic_far - ch_c_v4 + Random.Range (long_min, long_max));
 						}
-						int g = (int)Random.Range (0, 8);
+						int g = Random.Range (0, 8);
 						while (traffic_cars_used [g] != 0) {
-							g = (int)Random.Range (0, 8);
+							g = Random.Range (0, 8);
 						}
 						traffic_cars [g].transform.position = y [i];
 
@@ -241,13 +241,12 @@ public class TrafficAndRoad : MonoBehaviour {
 		timer_signal -= Time.deltaTime;
 		if (GameModes.game_mode != GameModes.GameMode.NightMode) {
 			if (!change_way && timer_signal < 0) {
-				if ((int)Random.Range (0, 100) > 50 - t_c) {
+				if (Random.Range (0, 100) > 50 - t_c) {
 					bool k1_signal = false;
 					int k_s = 0;
 					// k_s limits the search to 9 tries, so the loop ends even if no car qualifies.
 					while (!k1_signal) {
-						int f = 0;
-						f = (int)Random.Range (0, 8);
+						int f = Random.Range (0, 8);
 						if (f != changing_way_car && traffic_cars_used [f] == 1) {
 							if (traffic_cars [f].transform.position.z > car.transform.position.z) {
 								changing_way_car = f;
