@@ -409,17 +409,10 @@ public class SpeedAndDistanceAndScore : MonoBehaviour {
 	/// Stars are stored as level booleans on the current Mad Level Manager level.
 	/// </summary>
 	void EarnStar(string name) {
-		MadLevelManager.MadLevelProfile.SetLevelBoolean(
-			MadLevelManager.MadLevel.currentLevelName,
-			name,
-			true
-															);
+		MadLevelManager.MadLevelProfile.SetLevelBoolean(MadLevelManager.MadLevel.currentLevelName, name, true);
 	}
 	void MarkLevelCompleted() {
-		MadLevelManager.MadLevelProfile.SetCompleted(
-			MadLevelManager.MadLevel.currentLevelName,
-			true
-														);
+		MadLevelManager.MadLevelProfile.SetCompleted(MadLevelManager.MadLevel.currentLevelName, true);
 	}
 	
 }
