@@ -48,8 +48,8 @@ public class Menu : MonoBehaviour {
 		}
 	}
 	void Start () {	
-		// -1 keeps the screen from dimming or sleeping during play.
-		Screen.sleepTimeout=-1;
+		// Keeps the screen from dimming or sleeping during play.
+		Screen.sleepTimeout=SleepTimeout.NeverSleep;
 		
 		SelectControlMode.control_mode=PlayerPrefs.GetInt("control_mode",1);
 		selected_lang=PlayerPrefs.GetInt("lang",0);

@@ -18,7 +18,7 @@ public class JobTests : SceneTest {
 		Host.Key(KeyCode.Escape, true);
 		Application.quitting -= quit;
 		Assert.False(Menu.musicState);
-		Assert.Equal(-1, Screen.sleepTimeout);
+		Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
 		Assert.True(menu.lang_panel.activeSelf);
 		Assert.False(menu.mad_level.activeSelf);
 		Assert.Equal(1, quits);
