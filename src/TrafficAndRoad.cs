@@ -20,10 +20,10 @@ public class TrafficAndRoad : MonoBehaviour {
 	public float[] cy_x;
 	
 	/// <summary>
-	/// Per-lane spawn points for the near (c) and far (y) slot; the 4 lanes index cy_x.
+	/// Per-lane spawn points for the near and far slot; the 4 lanes index cy_x.
 	/// </summary>
-	private Vector3[] c = new Vector3[4];
-	private Vector3[] y = new Vector3[4];
+	private Vector3[] short_spawn = new Vector3[4];
+	private Vector3[] long_spawn = new Vector3[4];
 	private float short_min = 0f;
 	private float short_max = 20f;
 	private float long_min = 16f;
@@ -137,37 +137,37 @@ public class TrafficAndRoad : MonoBehaviour {
 					traffic_cars [i].transform.position = Vector3.zero;
 				}
 				
-				// Difficulty grows with distance: at z=4000, ch_c_v=10 and ch_c_v4=4. Caps are 35
-				// and 30.
-				float ch_c_v = car.transform.position.z / 400f;
-				float ch_c_v4 = car.transform.position.z / 1000f;
-				if (ch_c_v > 35f){
-					ch_c_v = 35f;
+				// Difficulty grows with distance: at z=4000, difficulty=10 and spawn_nearer=4. Caps
+				// are 35 and 30.
+				float difficulty = car.transform.position.z / 400f;
+				float spawn_nearer = car.transform.position.z / 1000f;
+				if (difficulty > 35f){
+					difficulty = 35f;
 				}
-				if (ch_c_v4 > 30f) {
-					ch_c_v4 = 30f;
+				if (spawn_nearer > 30f) {
+					spawn_nearer = 30f;
 				}
 
 				for (int i = 0; i < 4; i++) {
 					bool short_placed = false;
 					// The integer Random.Range gives 0..99, so a near slot fills with 49% chance
 					// at start and 84% at the cap.
-					if (Random.Range (0, 100) > 50 - ch_c_v) {
+					if (Random.Range (0, 100) > 50 - difficulty) {
 						short_placed = true;
-						c [i] = new Vector3 (cy_x [i], cy_y, car.transform.position.z + traffic_far - ch_c_v4 + Random.Range (short_min, short_max));
+						short_spawn [i] = new Vector3 (cy_x [i], cy_y, car.transform.position.z + traffic_far - spawn_nearer + Random.Range (short_min, short_max));
 						int g = Random.Range (0, 8);
 						// Four lanes with two slots each is at most 8 placements, so with 8 cars
 						// and cleared flags a free car always exists.
 						while (traffic_cars_used [g] != 0) {
 							g = Random.Range (0, 8);
 						}
-						traffic_cars [g].transform.position = c [i];
+						traffic_cars [g].transform.position = short_spawn [i];
 						if (GameModes.game_mode == GameModes.GameMode.NightMode) {
 							// Lanes 0 and 1 hold oncoming cars facing forward, moving at about
 							// -6.7 to -16.7 per second at start. Other cars are turned round and
 							// wait.
 							if (i == 0 || i == 1) {
-								traffic_cars [g].rigidbody.velocity = new Vector3 (0f, 0f, -Random.Range (400f, 1000f + ch_c_v * 3) / 60f);
+								traffic_cars [g].rigidbody.velocity = new Vector3 (0f, 0f, -Random.Range (400f, 1000f + difficulty * 3) / 60f);
 								traffic_cars [g].transform.rotation = Quaternion.Euler (new Vector3 (0f, 0f, 0f));
 							}else{
 								traffic_cars [g].rigidbody.velocity = new Vector3 (0f, 0f, 0f);
@@ -179,23 +179,23 @@ public class TrafficAndRoad : MonoBehaviour {
 						}
 						traffic_cars_used [g] = 1;
 					}
-					if (Random.Range (0, 100) > 55 - ch_c_v) {
+					if (Random.Range (0, 100) > 55 - difficulty) {
 						if (short_placed) {
 							// The far slot sits 16–35 behind the near car in the lane, or behind
 							// the spawn line when there is none.
-							y [i] = new Vector3 (cy_x [i], cy_y, c [i].z + Random.Range (long_min, long_max));
+							long_spawn [i] = new Vector3 (cy_x [i], cy_y, short_spawn [i].z + Random.Range (long_min, long_max));
 						} else {
-							y [i] = new Vector3 (cy_x [i], cy_y, car.transform.position.z + traffic_far - ch_c_v4 + Random.Range (long_min, long_max));
+							long_spawn [i] = new Vector3 (cy_x [i], cy_y, car.transform.position.z + traffic_far - spawn_nearer + Random.Range (long_min, long_max));
 						}
 						int g = Random.Range (0, 8);
 						while (traffic_cars_used [g] != 0) {
 							g = Random.Range (0, 8);
 						}
-						traffic_cars [g].transform.position = y [i];
+						traffic_cars [g].transform.position = long_spawn [i];
 
 						if (GameModes.game_mode == GameModes.GameMode.NightMode) {
 							if (i == 0 || i == 1) {
-								traffic_cars [g].rigidbody.velocity = new Vector3 (0f, 0f, -Random.Range (400f, 1000f + ch_c_v * 3) / 60f);
+								traffic_cars [g].rigidbody.velocity = new Vector3 (0f, 0f, -Random.Range (400f, 1000f + difficulty * 3) / 60f);
 								traffic_cars [g].transform.rotation = Quaternion.Euler (new Vector3 (0f, 0f, 0f));
 							}else{
 								traffic_cars [g].rigidbody.velocity = new Vector3 (0f, 0f, 0f);
@@ -233,25 +233,25 @@ public class TrafficAndRoad : MonoBehaviour {
 		}
 
 		// Lane-change chance rises by 1% per 500 units, capped at 35.
-		int t_c = (int)car.transform.position.z / 500;
-		if (t_c > 35) {
-			t_c = 35;
+		int change_bonus = (int)car.transform.position.z / 500;
+		if (change_bonus > 35) {
+			change_bonus = 35;
 		}
 
 		timer_signal -= Time.deltaTime;
 		if (GameModes.game_mode != GameModes.GameMode.NightMode) {
 			if (!change_way && timer_signal < 0) {
-				if (Random.Range (0, 100) > 50 - t_c) {
-					bool k1_signal = false;
-					int k_s = 0;
-					// k_s limits the search to 9 tries, so the loop ends even if no car qualifies.
-					while (!k1_signal) {
+				if (Random.Range (0, 100) > 50 - change_bonus) {
+					bool search_done = false;
+					int tries = 0;
+					// tries limits the search to 9, so the loop ends even if no car qualifies.
+					while (!search_done) {
 						int f = Random.Range (0, 8);
 						if (f != changing_way_car && traffic_cars_used [f] == 1) {
 							if (traffic_cars [f].transform.position.z > car.transform.position.z) {
 								changing_way_car = f;
-								bool k2_signal_left = false;
-								bool k3_signal_right = false;
+								bool left_blocked = false;
+								bool right_blocked = false;
 								for (int j = 0; j < 8; j++) {
 									if (j == f) {
 										continue;
@@ -261,17 +261,17 @@ public class TrafficAndRoad : MonoBehaviour {
 										// a car sits within 3.5 in x and 18 in z on that side. It
 										// assumes cy_x[0] is the lowest x and cy_x[3] the highest.
 										if ((traffic_cars [f].transform.position.x >= cy_x [3] - 1f) || (traffic_cars [f].transform.position.x < traffic_cars [j].transform.position.x && Mathf.Abs (traffic_cars [f].transform.position.x - traffic_cars [j].transform.position.x) < 3.5f && Mathf.Abs (traffic_cars [f].transform.position.z - traffic_cars [j].transform.position.z) < 18f)) {
-											k2_signal_left = true;
+											left_blocked = true;
 										}
 										if ((traffic_cars [f].transform.position.x <= cy_x [0] + 1f) || (traffic_cars [f].transform.position.x > traffic_cars [j].transform.position.x && Mathf.Abs (traffic_cars [f].transform.position.x - traffic_cars [j].transform.position.x) < 3.5f && Mathf.Abs (traffic_cars [f].transform.position.z - traffic_cars [j].transform.position.z) < 18f)) {
-											k3_signal_right = true;
+											right_blocked = true;
 										}
-										if (!k2_signal_left) {
+										if (!left_blocked) {
 											way_state = 1;
-											k1_signal = true;
+											search_done = true;
 											change_way = true;
 										}
-										if (!k3_signal_right) {
+										if (!right_blocked) {
 											if (way_state == 1) {
 												if (Random.Range (0, 100) > 50) {
 													way_state = 1;
@@ -281,16 +281,16 @@ public class TrafficAndRoad : MonoBehaviour {
 											} else {
 												way_state = 2;
 											}
-											k1_signal = true;
+											search_done = true;
 											change_way = true;
 										}
 									}
 								}
 							}
 						}
-						k_s++;
-						if (k_s > 8) {
-							k1_signal = true;
+						tries++;
+						if (tries > 8) {
+							search_done = true;
 						}
 					}
 					timer_signal = 4;
