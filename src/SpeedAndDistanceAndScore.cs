@@ -204,7 +204,7 @@ public class SpeedAndDistanceAndScore : MonoBehaviour {
 	public GameObject lbl_select_control;
 	private bool damage_down_state=false;
 	
-	private float GammaCorrection=3f;
+	private float ambient_level=3f;
 	private float start_screen_black=0;
 	
 	public WheelCollider wc1;public WheelCollider wc2;public WheelCollider wc3;public WheelCollider wc4;
@@ -311,8 +311,8 @@ public class SpeedAndDistanceAndScore : MonoBehaviour {
 		// For 3 seconds after the finish the ambient light fades down from full while the
 		// directional light stays off.
 		if(start_screen_black > 0){
-			RenderSettings.ambientLight=new Color(GammaCorrection/3,GammaCorrection/3,GammaCorrection/3,1f);
-			GammaCorrection-=Time.deltaTime;
+			RenderSettings.ambientLight=new Color(ambient_level/3,ambient_level/3,ambient_level/3,1f);
+			ambient_level-=Time.deltaTime;
 			start_screen_black-=Time.deltaTime;
 			GameObject.Find("Directional light").light.intensity=0;
 		}
@@ -349,7 +349,7 @@ public class SpeedAndDistanceAndScore : MonoBehaviour {
 			}
 			
 			// Runs on every finish entry, including after a crash or timeout.
-			GammaCorrection=3f;
+			ambient_level=3f;
 			start_screen_black=3f;
 		}
 		if(trigger.gameObject.name=="E_5_Seconds"){
